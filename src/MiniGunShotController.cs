@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MiniGunShotController : BulletController
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        rb = this.GetComponent<Rigidbody>();
+        destroyOnCollision = true;
+        m = this.GetComponent<Renderer>().material;
+        m.color = bulletColor;
+    }
+
+    // Update is called once per frame
+    void FixedUpdate()
+    {
+        rb.velocity = this.transform.forward * getBulletSpeed();
+    }
+
+    
+}
