@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-static class ArenaScene
+public static class ArenaScene
 {
     public static readonly Vector3[] RespawnPoints =
     {

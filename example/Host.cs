@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -156,12 +157,15 @@ public static class Host
         return text.ToString();
     }
 
+    /// <summary>The words of a name: split at anything but letters and digits, and where camel case turns upper.</summary>
+    static string[] Words(string name) => Regex.Split(name, "[^A-Za-z0-9]+|(?<=[a-z0-9])(?=[A-Z])");
+
     public static string World(string word)
     {
         var text = new StringBuilder();
         foreach (var go in Engine.Roots().Where(o => o.activeInHierarchy))
         {
-            if (word.Length > 0 && !go.name.Contains(word) && !go.tag.Contains(word)) continue;
+            if (word.Length > 0 && !Words(go.name).Contains(word) && !Words(go.tag).Contains(word)) continue;
             var p = go.transform.position;
             text.Append($"{go.name} ({go.tag}) {Number(p.x)} {Number(p.y)} {Number(p.z)}\n");
         }
