@@ -88,6 +88,7 @@ namespace UnityEngine
         internal static void EnableBehaviour(MonoBehaviour mb)
         {
             mb.live = true;
+            mayBePending = true;
             Send(mb, "OnEnable");
         }
 
@@ -149,16 +150,27 @@ namespace UnityEngine
 
         /// <summary>Behaviours of active objects of the loaded scene that are enabled and awake.</summary>
         static List<MonoBehaviour> LiveBehaviours()
-            => SceneObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>())
-                .Where(mb => mb.live && mb.enabled && !mb.destroyed).ToList();
+        {
+            var live = new List<MonoBehaviour>();
+            if (loaded == null) return live;
+            foreach (var o in loaded.objects.ToArray())
+            {
+                if (o.destroyed || !o.activeInHierarchy) continue;
+                foreach (var c in o.components)
+                    if (c is MonoBehaviour mb && mb.live && mb.enabled && !mb.destroyed) live.Add(mb);
+            }
+            return live;
+        }
+
+        /// <summary>Set whenever a behaviour wakes or is enabled, so a start pass only looks when one may be waiting.</summary>
+        static bool mayBePending;
 
         static void StartPending()
         {
-            for (int pass = 0; pass < 10; pass++)
+            while (mayBePending)
             {
-                var pending = LiveBehaviours().Where(mb => !mb.started).ToList();
-                if (pending.Count == 0) return;
-                foreach (var mb in pending)
+                mayBePending = false;
+                foreach (var mb in LiveBehaviours())
                 {
                     if (mb.started || !mb.live) continue;
                     mb.started = true;

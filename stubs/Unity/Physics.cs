@@ -19,9 +19,6 @@ namespace UnityEngine
 
         public bool Contains(Vector3 p)
             => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-
-        internal bool Overlaps(Bounds o)
-            => min.x <= o.max.x && o.min.x <= max.x && min.y <= o.max.y && o.min.y <= max.y && min.z <= o.max.z && o.min.z <= max.z;
     }
 
     public class Collider : Component
@@ -164,15 +161,20 @@ namespace UnityEngine
             var colliders = SceneColliders();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
             var boxes = colliders.Select(c => c.bounds).ToArray();
+            var min = boxes.Select(x => x.min).ToArray();
+            var max = boxes.Select(x => x.max).ToArray();
+            // Sweep along x: only boxes whose x ranges meet can overlap.
+            var order = Enumerable.Range(0, colliders.Count).OrderBy(i => min[i].x).ToArray();
             var now = new Dictionary<(Collider, Collider), bool>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
+            for (int oi = 0; oi < order.Length; oi++)
+                for (int oj = oi + 1; oj < order.Length && min[order[oj]].x <= max[order[oi]].x; oj++)
                 {
+                    int i = Math.Min(order[oi], order[oj]), j = Math.Max(order[oi], order[oj]);
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody ra = bodies[i], rbB = bodies[j];
                     if (ra is null && rbB is null) continue;
                     if (ra is not null && ReferenceEquals(ra, rbB)) continue;
-                    if (!boxes[i].Overlaps(boxes[j])) continue;
+                    if (min[i].y > max[j].y || min[j].y > max[i].y || min[i].z > max[j].z || min[j].z > max[i].z) continue;
                     if (ignored.Contains((a, b))) continue;
                     var key = touching.ContainsKey((b, a)) ? (b, a) : (a, b);
                     now[key] = a.isTrigger || b.isTrigger;
