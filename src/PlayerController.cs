@@ -258,7 +258,6 @@ public class PlayerController : ActiveObject
             } else
             {
                 respawnMoveDelay = false;
-                repsawnActionDelayTimer = defaultMoveDelay;
                 hasJustSpawned = true;
             }
         } else
