@@ -123,7 +123,7 @@ public class BulletController : MonoBehaviour
                 {
                     Destroy(this.gameObject);
                 }
-                // The Bot, Turret and Spin Turret cases need bulletOwnerObject set with the
+                // The Bot, Turret and SpinTurret cases need bulletOwnerObject set with the
                 // matching gun component, or the lookup fails.
                 switch (bulletOwner)
                 {
@@ -133,7 +133,7 @@ public class BulletController : MonoBehaviour
                     case "Turret":
                         player.setLastDamagedBy(bulletOwnerObject.GetComponent<TurretGunController>().weapon.getWeaponName() + " Turret");
                         break;
-                    case "Spin Turret":
+                    case "SpinTurret":
                         player.setLastDamagedBy(bulletOwnerObject.GetComponent<SpinTurretGunController>().machineGun.getWeaponName() + " Spin Turret");
                         break;
                     default: 
