@@ -53,7 +53,7 @@ public class GameController : MonoBehaviour
                 if(botWeapon.getBulletDamageModifier() < maxDamageIncrease){
                     botWeapon.setBulletDamageModifier(botWeapon.getBulletDamageModifier() + damageIncrease);
                 }
-                else if(botWeapon.getTimeBetweenShotsModifier() > maxFireRate){
+                else if(botWeapon.getTimeBetweenShotsModifier() - fireRateIncrease >= maxFireRate){
                     botWeapon.setTimeBetweenShotsModifier(botWeapon.getTimeBetweenShotsModifier() - fireRateIncrease);
                 }
             }
