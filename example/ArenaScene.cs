@@ -120,7 +120,7 @@ static class ArenaScene
 
     static void Turrets()
     {
-        var turret = Make.Solid("EnemyTurret", null, new Vector3(-25, 0, -10), Vector3.one, new Color(0.6f, 0.1f, 0.6f), "Turret");
+        var turret = Make.Solid("EnemyTurret", null, new Vector3(-25, 0, -10), new Vector3(1, 3, 1), new Color(0.6f, 0.1f, 0.6f), "Turret");
         var controller = turret.AddComponent<EnemyTurretController>();
         controller.activityRespawner = Prefabs.spawner;
         controller.deathParticle = Prefabs.particle;
