@@ -232,7 +232,8 @@ namespace UnityEngine
         internal static void Destroy(Object obj, float t)
         {
             if (obj == null) return;
-            pendingDestroys.Add((obj, time + t));
+            // Without a delay: at the end of this frame, also when called in a fixed step (whose time may be ahead of the frame's).
+            pendingDestroys.Add((obj, t > 0 ? time + t : double.NegativeInfinity));
         }
 
         static void RunDueDestroys()
