@@ -120,7 +120,7 @@ static class ArenaScene
 
     static void Turrets()
     {
-        var turret = Make.Solid("EnemyTurret", null, new Vector3(-25, 0, -10), Vector3.one, new Color(0.6f, 0.1f, 0.6f), "Turret");
+        var turret = Make.Solid("EnemyTurret", null, new Vector3(-25, 0, -10), new Vector3(1, 3, 1), new Color(0.6f, 0.1f, 0.6f), "Turret");
         var controller = turret.AddComponent<EnemyTurretController>();
         controller.activityRespawner = Prefabs.spawner;
         controller.deathParticle = Prefabs.particle;
@@ -162,6 +162,8 @@ static class ArenaScene
         var rate = Timed<TimeBetweenShotsPickup>("TimeBetweenShots", new Vector3(16, 0.5f, 5), "TimeBetweenShotsPickup");
         rate.transform.parent.gameObject.AddComponent<TimeBetweenShots>().timeBetweenShots = rate;
         Timed<ScrapSpeedPickup>("ScrapSpeed", new Vector3(19, 0.5f, 5), "ScrapSpeedPickup");
+        var upgrade = Timed<WeaponUpgradePickup>("WeaponUpgrade", new Vector3(-21, 0.5f, -27), "WeaponUpgrade");
+        upgrade.transform.parent.gameObject.AddComponent<WeaponUpgrade>().weaponUpgradePickup = upgrade;
     }
 
     static T Permanent<T>(string name, Vector3 position, string tag, float respawnTime) where T : PermenantPickupController
