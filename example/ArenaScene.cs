@@ -162,6 +162,8 @@ public static class ArenaScene
         var rate = Timed<TimeBetweenShotsPickup>("TimeBetweenShots", new Vector3(16, 0.5f, 5), "TimeBetweenShotsPickup");
         rate.transform.parent.gameObject.AddComponent<TimeBetweenShots>().timeBetweenShots = rate;
         Timed<ScrapSpeedPickup>("ScrapSpeed", new Vector3(19, 0.5f, 5), "ScrapSpeedPickup");
+        var upgrade = Timed<WeaponUpgradePickup>("WeaponUpgrade", new Vector3(-21, 0.5f, -27), "WeaponUpgrade");
+        upgrade.transform.parent.gameObject.AddComponent<WeaponUpgrade>().weaponUpgradePickup = upgrade;
     }
 
     static T Permanent<T>(string name, Vector3 position, string tag, float respawnTime) where T : PermenantPickupController
