@@ -13,8 +13,10 @@ public class ScrapSpeedPickup : TemporaryPickupController
     {
         maxSpeedIncrease = 2;
         currentSpeedIncrease = 1;
-        // currentLifetime, m and originalColor are not set here, so the base Update removes it on
-        // its first frame.
+        // Fades away and is removed after 5 seconds if not collected.
         lifeTime = 5;
+        currentLifetime = lifeTime;
+        m = GetComponent<Renderer>().material;
+        originalColor = m.color;
     }
 }
