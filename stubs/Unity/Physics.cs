@@ -87,14 +87,17 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 
+        /// <summary>Velocity change added by AddForce, applied at the next physics step (as in Unity, velocity does not show it before).</summary>
+        internal Vector3 pendingChange;
+
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
             {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
+                case ForceMode.Force: pendingChange += force / mass * Time.fixedDeltaTime; break;
+                case ForceMode.Acceleration: pendingChange += force * Time.fixedDeltaTime; break;
+                case ForceMode.Impulse: pendingChange += force / mass; break;
+                default: pendingChange += force; break;
             }
         }
 
@@ -150,13 +153,15 @@ namespace UnityEngine
             else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
 
-        /// <summary>Moves every body by its velocity, then sends trigger and collision messages.</summary>
+        /// <summary>Applies each body's added forces, moves it by its velocity, then sends trigger and collision messages.</summary>
         internal static void Step(float dt)
         {
             foreach (var go in Engine.SceneObjects().Where(o => o.activeInHierarchy).ToList())
                 foreach (var rb in go.components.OfType<Rigidbody>().ToList())
                 {
                     if (rb.destroyed || rb.isKinematic) continue;
+                    rb.velocity += rb.pendingChange;
+                    rb.pendingChange = Vector3.zero;
                     if (rb.useGravity) rb.velocity += gravity * dt;
                     rb.transform.position += rb.velocity * dt;
                 }
