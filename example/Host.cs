@@ -157,15 +157,23 @@ public static class Host
         return text.ToString();
     }
 
-    /// <summary>The words of a name: split at anything but letters and digits, and where camel case turns upper.</summary>
-    static string[] Words(string name) => Regex.Split(name, "[^A-Za-z0-9]+|(?<=[a-z0-9])(?=[A-Z])");
+    /// <summary>Whether WORD is a run of whole words of the name, split at anything but letters and digits and
+    /// where camel case turns upper: "Bot" and "GunBot" are in "MachineGunBot(Clone)", "Bot" is not in "BottomTeleporter".</summary>
+    static bool Holds(string name, string word)
+    {
+        var parts = Regex.Split(name, "[^A-Za-z0-9]+|(?<=[a-z0-9])(?=[A-Z])");
+        for (int first = 0; first < parts.Length; first++)
+            for (int last = first; last < parts.Length; last++)
+                if (string.Concat(parts[first..(last + 1)]) == word) return true;
+        return false;
+    }
 
     public static string World(string word)
     {
         var text = new StringBuilder();
         foreach (var go in Engine.Roots().Where(o => o.activeInHierarchy))
         {
-            if (word.Length > 0 && !Words(go.name).Contains(word) && !Words(go.tag).Contains(word)) continue;
+            if (word.Length > 0 && !Holds(go.name, word) && !Holds(go.tag, word)) continue;
             var p = go.transform.position;
             text.Append($"{go.name} ({go.tag}) {Number(p.x)} {Number(p.y)} {Number(p.z)}\n");
         }
