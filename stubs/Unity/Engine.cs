@@ -41,6 +41,7 @@ namespace UnityEngine
             fixedAccumulator = 0;
             pendingDestroys.Clear();
             coroutines.Clear();
+            logged.Clear();
             Time.timeScale = 1f;
             Time.deltaTime = 0;
             Time.unscaledDeltaTime = 0;
@@ -141,11 +142,18 @@ namespace UnityEngine
             Invoke(() => method.Invoke(mb, argument == null ? null : new[] { argument }));
         }
 
+        static readonly HashSet<string> logged = new HashSet<string>();
+
+        /// <summary>Logs an exception and goes on; like the editor console's collapse, each distinct error is written once.</summary>
         static void Invoke(Action action)
         {
             try { action(); }
-            catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
-            catch (Exception e) { Console.Error.WriteLine(e); }
+            catch (Exception e)
+            {
+                var error = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
+                string line = error.GetType().Name + ": " + error.Message + " " + error.StackTrace?.Split('\n')[0].Trim();
+                if (logged.Add(line)) Console.Error.WriteLine(line + " (repeats are not shown)");
+            }
         }
 
         /// <summary>Behaviours of active objects of the loaded scene that are enabled and awake.</summary>
