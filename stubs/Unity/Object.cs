@@ -52,8 +52,6 @@ namespace UnityEngine
         internal Engine.SceneData scene;
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;

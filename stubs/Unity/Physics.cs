@@ -80,7 +80,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
         public bool useGravity { get; set; }
-        public bool isKinematic { get; set; }
 
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 
@@ -103,7 +102,6 @@ namespace UnityEngine
             var r = (Rigidbody)source;
             mass = r.mass;
             useGravity = r.useGravity;
-            isKinematic = r.isKinematic;
         }
     }
 
@@ -111,7 +109,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit
@@ -119,14 +116,11 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-
-        public const int DefaultRaycastLayers = ~0;
 
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
         static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
@@ -156,7 +150,7 @@ namespace UnityEngine
             foreach (var go in Engine.SceneObjects().Where(o => o.activeInHierarchy).ToList())
                 foreach (var rb in go.components.OfType<Rigidbody>().ToList())
                 {
-                    if (rb.destroyed || rb.isKinematic) continue;
+                    if (rb.destroyed) continue;
                     rb.velocity += rb.pendingChange;
                     rb.pendingChange = Vector3.zero;
                     if (rb.useGravity) rb.velocity += gravity * dt;
@@ -273,9 +267,6 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
             => Cast(origin, direction, Vector3.zero, out hitInfo, maxDistance, layerMask);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-            => Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
 
         public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation, float maxDistance, int layerMask)
             => Cast(center, direction, halfExtents, out hitInfo, maxDistance, layerMask);

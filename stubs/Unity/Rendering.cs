@@ -130,13 +130,7 @@ namespace UnityEngine
 
         public static Resolution currentResolution { get; private set; } = modes[2];
 
-        public static bool fullScreen { get; private set; } = true;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            currentResolution = new Resolution { width = width, height = height };
-            fullScreen = fullscreen;
-        }
+        public static void SetResolution(int width, int height, bool fullscreen) => currentResolution = new Resolution { width = width, height = height };
 
         internal static void Reset() => SetResolution(modes[2].width, modes[2].height, true);
     }

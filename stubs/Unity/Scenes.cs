@@ -67,8 +67,6 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public float stoppingDistance { get; set; }
 
-        public Vector3 destination => target ?? transform.position;
-
         public bool SetDestination(Vector3 position)
         {
             if (!enabled || !gameObject.activeInHierarchy) return false;
