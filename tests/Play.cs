@@ -24,4 +24,7 @@ static class Play
     public static T Find<T>(string tag) where T : Component => GameObject.FindGameObjectWithTag(tag)?.GetComponent<T>();
 
     public static PlayerController Player => Find<PlayerController>("Player");
+
+    public static void Near(Vector3 expected, Vector3 actual, float within = 0.01f)
+        => Assert.True((expected - actual).magnitude < within, $"expected {expected}, got {actual}");
 }

@@ -22,9 +22,6 @@ public class PlayerTests
     static IEnumerable<T> All<T>() where T : Component
         => Engine.Roots().SelectMany(Tree).Select(o => o.GetComponent<T>()).Where(c => c != null);
 
-    static void Near(Vector3 expected, Vector3 actual, float within = 0.01f)
-        => Assert.True((expected - actual).magnitude < within, $"expected {expected}, got {actual}");
-
     static bool Facing(Transform t, Vector3 way) => Vector3.Dot(t.forward, way) > 0.99f;
 
     /// <summary>Runs single frames until a player stands in the arena; returns the frames taken.</summary>
@@ -48,7 +45,7 @@ public class PlayerTests
 
         Vector3 before = player.transform.position;
         Play.Do("release Move", "wait 0.2");
-        Near(before, player.transform.position);
+        Play.Near(before, player.transform.position);
     }
 
     [Fact]
@@ -58,12 +55,12 @@ public class PlayerTests
         var ramp = All<RampBoundary>().First().transform.position;
         player.transform.position = new Vector3(ramp.x, 0.5f, ramp.z - 2);
         Play.Do("wait 0.05", "press Move 1 1", "wait 0.1");
-        Near(new Vector3(0, 0, 8), player.getRigidBody().velocity);
+        Play.Near(new Vector3(0, 0, 8), player.getRigidBody().velocity);
 
         Play.Do("release Move");
         player.transform.position = new Vector3(0, 3, 0);
         Play.Do("wait 0.05", "press Move 1 0", "wait 0.2");
-        Near(new Vector3(0, 3, 0), player.transform.position);
+        Play.Near(new Vector3(0, 3, 0), player.transform.position);
         Assert.False(player.boundary.isGrounded);
     }
 
@@ -116,9 +113,9 @@ public class PlayerTests
         var player = Arena();
         Play.Do("press Move 1 1", "wait 0.3");
         var main = GameObject.FindGameObjectWithTag("MainCamera").transform;
-        Near(player.transform.position + new Vector3(0, 20, -10), main.position);
+        Play.Near(player.transform.position + new Vector3(0, 20, -10), main.position);
         var miniMap = All<MiniMapCameraController>().Single().transform;
-        Near(player.transform.position + new Vector3(0, 50, 0), miniMap.position);
+        Play.Near(player.transform.position + new Vector3(0, 50, 0), miniMap.position);
         Assert.True(Facing(miniMap, Vector3.down));
         var billboards = All<Billboard>().ToList();
         Assert.NotEmpty(billboards);
@@ -186,7 +183,7 @@ public class PlayerTests
 
         Vector3 at = fresh.transform.position;
         Play.Do("press Move 1 0", "wait 0.02");
-        Near(at, fresh.transform.position);
+        Play.Near(at, fresh.transform.position);
         Play.Do("wait 0.3");
         Assert.True(fresh.transform.position.x > at.x + 1);
         Assert.False(fresh.canPlayerBeDamaged());
@@ -211,7 +208,7 @@ public class PlayerTests
         player.setCurrentHealth(0);
         Play.Do("wait 0.05");
         UntilRespawn();
-        Near(points[points.Length - 1].transform.position, Play.Player.transform.position);
+        Play.Near(points[points.Length - 1].transform.position, Play.Player.transform.position);
     }
 
     [Fact]
