@@ -104,7 +104,8 @@ public static class Host
         return "";
     }
 
-    static IEnumerable<GameObject> Tree(GameObject go)
+    /// <summary>An object and everything under it.</summary>
+    public static IEnumerable<GameObject> Tree(GameObject go)
     {
         yield return go;
         for (int i = 0; i < go.transform.childCount; i++)

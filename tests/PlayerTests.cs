@@ -16,11 +16,8 @@ public class PlayerTests
         return Play.Player;
     }
 
-    static IEnumerable<GameObject> Tree(GameObject go)
-        => new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
-
     static IEnumerable<T> All<T>() where T : Component
-        => Engine.Roots().SelectMany(Tree).Select(o => o.GetComponent<T>()).Where(c => c != null);
+        => Engine.Roots().SelectMany(Host.Tree).Select(o => o.GetComponent<T>()).Where(c => c != null);
 
     static bool Facing(Transform t, Vector3 way) => Vector3.Dot(t.forward, way) > 0.99f;
 
