@@ -20,7 +20,7 @@ namespace UnityEngine
 
         internal static SceneData loaded;
         internal static bool building;
-        static SceneData tearingDown;
+        static bool tearingDown;
         static readonly HashSet<GameObject> madeInTeardown = new HashSet<GameObject>();
         internal static double time;
         internal static int frame;
@@ -35,7 +35,7 @@ namespace UnityEngine
             if (loaded != null) foreach (var o in loaded.objects) o.destroyed = true;
             loaded = null;
             building = false;
-            tearingDown = null;
+            tearingDown = false;
             time = 0;
             frame = 0;
             fixedAccumulator = 0;
@@ -65,7 +65,7 @@ namespace UnityEngine
         {
             go.scene = loaded;
             go.scene?.objects.Add(go);
-            if (tearingDown != null) madeInTeardown.Add(go);
+            if (tearingDown) madeInTeardown.Add(go);
         }
 
         static bool Live(GameObject go) => go.scene != null && go.scene == loaded && !building && !go.destroyed && !madeInTeardown.Contains(go);
@@ -303,10 +303,10 @@ namespace UnityEngine
         {
             if (loaded != null)
             {
-                tearingDown = loaded;
+                tearingDown = true;
                 foreach (var go in loaded.objects.Where(o => o.transform.parent == null && !o.destroyed).ToList()) DestroyNow(go);
-                foreach (var go in tearingDown.objects.ToList()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
-                tearingDown = null;
+                foreach (var go in loaded.objects.ToList()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
+                tearingDown = false;
                 madeInTeardown.Clear();
             }
             pendingDestroys.Clear();
