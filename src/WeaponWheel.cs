@@ -38,12 +38,7 @@ public class WeaponWheel : MonoBehaviour
             // here.
             if (EventSystem.current.currentSelectedGameObject != null)
             {
-                int value = EventSystem.current.currentSelectedGameObject.GetComponent<WeaponWheelButton>().weaponIndex;
-                if(value != currentIndex && value != currentIndex)
-                {
-                    
-                    newIndex = value;
-                }
+                newIndex = EventSystem.current.currentSelectedGameObject.GetComponent<WeaponWheelButton>().weaponIndex;
             }   
         }
         else

@@ -102,6 +102,9 @@ public class WeaponTests
         string switched = Play.Do("press ChangeWeapon", "select Weapon 1", "release ChangeWeapon", "screen");
         Assert.Contains("HUD/Ammo: Shotgun: 8 / 8", switched);
         Assert.Same(gun.shotgun, gun.currentWeapon);
+
+        Play.Do("press ChangeWeapon", "select Weapon 0", "select Weapon 1", "release ChangeWeapon");
+        Assert.Same(gun.shotgun, gun.currentWeapon);
     }
 
     [Fact]
