@@ -21,7 +21,7 @@ public class BreakableWallController : ActiveObject
         if (currentHealth <= 0)
         {
             explodeOnDeath();
-            setInactiveAndBeginRespawnTimer(this.gameObject.transform.rotation);
+            setInactiveAndBeginRespawnTimer(this.gameObject.transform.position, this.gameObject.transform.rotation);
         }
     }
 

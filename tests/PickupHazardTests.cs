@@ -297,7 +297,7 @@ public class PickupHazardTests
         Play.Do("wait 6");
         var back = Play.Find<BreakableWallController>("BreakableWall");
         Assert.Equal("BreakableWall(Clone)", back.name);
-        Assert.Contains(back.transform.position, Play.Tagged("RespawnPoint").Select(p => p.transform.position));
+        Assert.Equal(new Vector3(-10, 1, 5), back.transform.position);
         Assert.Equal(100, back.getHealth());
     }
 
