@@ -35,6 +35,7 @@ public static class ArenaScene
         controller.gameManagerTimer = go.AddComponent<GameManagerTimer>();
         controller.scoreManager = go.AddComponent<ScoreManager>();
         controller.uiTextManager = go.AddComponent<UITextManager>();
+        controller.uiTextManager.killedBy = ""; // as a scene holds a serialized string
 
         var hud = Make.Canvas("HUD").transform;
         controller.gameManagerTimer.textCurrentTime = Make.Text("CurrentTime", hud);

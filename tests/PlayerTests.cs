@@ -216,7 +216,7 @@ public class PlayerTests
         Play.Do("press GodMode", "wait 0.9");
         float run = timer.currentPlayerTime;
         player.transform.position = new Vector3(29, 0.5f, 10);
-        Play.Do("press Move 1 0", "wait 1.2", "release Move");
+        Assert.Contains("KilledByCanvas/KilledBy: Killed by:", Play.Do("press Move 1 0", "wait 1.2", "release Move", "screen"));
         Assert.Null(Play.Player);
         Assert.InRange(timer.previousplayerTime, run + 0.9f, run + 1.3f);
         Assert.Equal(timer.previousplayerTime, timer.longestPlayerTime);
