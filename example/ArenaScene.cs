@@ -68,8 +68,8 @@ public static class ArenaScene
         Make.Solid("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60), new Color(0.3f, 0.6f, 0.3f), "Ground");
         var platform = Make.Solid("UpperPlatform", null, new Vector3(0, 5.5f, 20), new Vector3(12, 1, 8), new Color(0.5f, 0.5f, 0.6f), "Ground");
         platform.AddComponent<UpperPlatformController>();
-        Teleporters(new Vector3(0, 0.05f, 10), new Vector3(0, 6.05f, 18), false);
-        Teleporters(new Vector3(-8, 0.05f, 10), new Vector3(-4, 6.05f, 18), true);
+        Teleporters(new Vector3(0, 0.5f, 10), new Vector3(0, 6.5f, 18), false);
+        Teleporters(new Vector3(-8, 0.5f, 10), new Vector3(-4, 6.5f, 18), true);
 
         var ramp = Make.Object("Ramp", null, new Vector3(20, 1, 12));
         Make.Box(ramp, new Vector3(4, 2, 6), true);
@@ -80,7 +80,8 @@ public static class ArenaScene
         boundary.AddComponent<DestroyByBoundary>();
     }
 
-    /// <summary>A bottom pad on the ground and a top pad on the platform, each watching the other's pad.</summary>
+    /// <summary>A bottom pad on the ground and a top pad on the platform, each watching the other's pad. A pad's
+    /// transform stands where a vehicle stands on its surface (what it carries arrives there); its box lies on the surface.</summary>
     static void Teleporters(Vector3 bottomAt, Vector3 topAt, bool botOnly)
     {
         string suffix = botOnly ? " (bots)" : "";
@@ -89,6 +90,7 @@ public static class ArenaScene
             .AddComponent<BottomTeleportController>();
         var top = Make.Solid("TopTeleporter" + suffix, null, topAt, pad, new Color(0.2f, 0.2f, 1f), "TopTeleporter", true)
             .AddComponent<TopTeleportController>();
+        bottom.GetComponent<BoxCollider>().center = top.GetComponent<BoxCollider>().center = new Vector3(0, -0.45f, 0);
         bottom.top = top;
         top.bottom = bottom;
         bottom.botOnly = botOnly;

@@ -44,7 +44,7 @@ public class EnemyTests
         player.position = new Vector3(3, 6.05f, 22);
         bot.transform.position = new Vector3(2, 0.5f, 4);
         Play.Do("wait 0.5");
-        Assert.Equal(new Vector3(0, 0.05f, 10), bot.teleporterPosition);
+        Assert.Equal(new Vector3(0, 0.5f, 10), bot.teleporterPosition);
         Play.Do("wait 1");
         Assert.True(bot.transform.position.y > 6);
         Assert.Equal(3f, Vector3.Distance(bot.transform.position, player.position), 0.05f);
@@ -65,7 +65,7 @@ public class EnemyTests
         Play.Player.setCurrentHealth(0);
         Play.Do("wait 0.5");
         Assert.Null(Play.Player);
-        Assert.Equal(new Vector3(-4, 6.05f, 18), bot.teleporterPosition);
+        Assert.Equal(new Vector3(-4, 6.5f, 18), bot.teleporterPosition);
         Play.Do("wait 1.2");
         Assert.Null(Play.Player);
         Assert.Equal(0f, Vector3.Distance(bot.transform.position, new Vector3(-5, bot.transform.position.y, 5)), 0.05f);

@@ -307,7 +307,7 @@ public class PickupHazardTests
         var player = Put(Arena(), 0, 0.5f, 7);
         Play.Do("press Move 0 1");
         for (int i = 0; i < 60 && player.transform.position.y < 5; i++) Step();
-        Play.Near(new Vector3(0, 6.05f, 20), player.transform.position);
+        Play.Near(new Vector3(0, 6.5f, 20), player.transform.position);
         var bottom = Root("BottomTeleporter").GetComponent<BottomTeleportController>();
         var top = Root("TopTeleporter").GetComponent<TopTeleportController>();
         Assert.True(bottom.used && top.used);
@@ -317,8 +317,10 @@ public class PickupHazardTests
         Play.Do("release Move", "wait 2.5");
         Assert.Equal(6.5f, player.transform.position.y);
         Play.Do("wait 0.6");
-        Play.Near(new Vector3(0, 0.05f, 8), player.transform.position);
+        Play.Near(new Vector3(0, 0.5f, 8), player.transform.position);
         Assert.False(Root("BottomTeleporter (bots)").GetComponent<Renderer>().enabled);
+        Play.Do("press Shoot", "wait 0.1", "release Shoot", "wait 0.3");
+        Assert.Contains(Play.Tagged("CollisionBullet"), b => b.transform.position.z < 5);
     }
 
     [Fact]
