@@ -34,6 +34,8 @@ public class AirstrikeMissle : BulletController
         timeForSpeedIncrease = 2;
         // Base speed 8; Update raises it to speed plus 5 after two seconds, e.g. 8 becomes 13.
         speed = 8;
+        //higher speed later
+        upgradedSpeed = speed + 5;
     }
 
     // Update is called once per frame
@@ -52,9 +54,6 @@ public class AirstrikeMissle : BulletController
     // allow the missile to look at the target, counting down the lifetime
     void Update()
     {
-        //higher speed later
-        upgradedSpeed = speed + 5;
-
         //the level three missile deals its damage through the blast instead of on hit
         if (level == 3)
         {

@@ -9,7 +9,7 @@ public class MiniMapCameraController : MonoBehaviour
         // Looked up each frame until found, so a player spawned after this camera still gets
         // followed.
         if (player == null) {
-            player = GameObject.FindGameObjectWithTag("Player").transform;
+            player = GameObject.FindGameObjectWithTag("Player")?.transform;
         }
     }
 

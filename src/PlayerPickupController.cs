@@ -104,7 +104,7 @@ public class PlayerPickupController : MonoBehaviour
                 player.healthBar.setMaxHealth(player.getCurrentMaxHealth());
                 maxHealth.destroyObject();
             }
-            else if (player.getCurrentMaxHealth() != (player.getDefaultMaxHealth() + maxHealth.maxHealthIncrease))
+            else if (player.getCurrentMaxHealth() < (player.getDefaultMaxHealth() + maxHealth.maxHealthIncrease))
             {
                 player.setCurrentMaxHealth(player.getDefaultMaxHealth() + maxHealth.maxHealthIncrease);
                 player.healthBar.setMaxHealth(player.getDefaultMaxHealth() + maxHealth.maxHealthIncrease);

@@ -11,8 +11,9 @@ public class ProximityMineController : BulletController {
     private float clusterSpeed;
     private float clusterDamage;
 
-    // Start is called before the first frame update
-    void Start()
+    // Set in Awake, which runs inside Instantiate, so values the caller sets right after
+    // Instantiate are kept.
+    void Awake()
     {
         clusterSpeed = 20;
         clusterDamage = 25;

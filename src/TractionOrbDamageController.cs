@@ -13,7 +13,10 @@ public class TractionOrbDamageController : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             PlayerController player = other.GetComponent<PlayerController>();
-            player.setCurrentHealth((int)Mathf.Round((float)(player.getCurrentHealth() - 5)));
+            if (player.canPlayerBeDamaged())
+            {
+                player.setCurrentHealth((int)Mathf.Round((float)(player.getCurrentHealth() - 5)));
+            }
         }
         if (other.CompareTag("Bot"))
         {

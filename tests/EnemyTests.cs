@@ -289,6 +289,12 @@ public class EnemyTests
 
         Play.Do("wait 2.9");
         Assert.Equal(0.9f, faded.scrapHealthPickup.m.color.a, 0.01f);
+
+        player.setCurrentMaxHealth(210);
+        player.transform.position = faded.transform.position;
+        Play.Do("wait 0.05");
+        Assert.Equal(210, player.getCurrentMaxHealth());
+        Assert.True(faded);
     }
 }
 

@@ -234,7 +234,7 @@ public class PickupHazardTests
     {
         var player = Arena();
         player.setPlayerCanBeDamaged(false);
-        foreach (var (x, z) in new[] { (-27f, -20f), (26f, 0f) })
+        foreach (var (x, z) in new[] { (-27f, -20f), (26f, 0f), (-25f, 12f) })
         {
             Put(player, x, 0.5f, z);
             Play.Do("wait 0.1");

@@ -192,8 +192,10 @@ public class WeaponTests
         var bot = Target(0, mine.transform.position + new Vector3(1.5f, 0.5f, 0));
         Play.Do("wait 0.1");
         Assert.True(mine == null);
-        // 25 each: those still flying and those that hit the bot
-        Assert.Equal(18, Shots().Count(b => b.getBulletDamage() == 25) + (80 - bot.getCurrentHealth()) / 25);
+        // 10 each, as the layer sets them: those still flying and those that hit the bot
+        var ring = Shots().Except(burst).ToArray();
+        Assert.All(ring, b => Assert.Equal(10, b.getBulletDamage()));
+        Assert.Equal(18, ring.Length + (80 - bot.getCurrentHealth()) / 10);
     }
 
     [Fact]
@@ -263,6 +265,11 @@ public class WeaponTests
         Assert.Empty(Named("AirstrikeMissile"));
         Assert.Equal(55, target.getCurrentHealth());
         Assert.Equal(neighbourHealth, neighbour.getCurrentHealth());
+
+        var stray = Object.Instantiate(Loader.airstrikeMissle, new Vector3(0, 20, -30), Quaternion.identity);
+        stray.level = level;
+        Play.Do("wait 2.5");
+        Assert.Equal(13, stray.speed);
     }
 
     [Fact]
