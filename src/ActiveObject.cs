@@ -65,9 +65,7 @@ public class ActiveObject : MonoBehaviour
     {
         Transform parentGameObject = this.gameObject.transform;
 
-        Quaternion rotationOffSetRef = Quaternion.Euler(parentGameObject.rotation.x + angle.x,
-            parentGameObject.rotation.y + angle.y,
-            parentGameObject.rotation.z);
+        Quaternion rotationOffSetRef = Quaternion.Euler(angle.x, angle.y, 0f);
 
         Quaternion spawnParticleRotation = parentGameObject.rotation * rotationOffSetRef;
 

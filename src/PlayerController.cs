@@ -289,9 +289,9 @@ public class PlayerController : ActiveObject
 
     private void changeWeapon(bool change)
     {
-        // Switching is ignored while firing or paused; a release without a matching press does
-        // nothing because of the changing flag.
-        if (!gunController.getIsFiring() && !PauseMenu.isGamePaused)
+        // Opening is ignored while firing, and both are ignored while paused; a release without a
+        // matching press does nothing because of the changing flag.
+        if ((!change || !gunController.getIsFiring()) && !PauseMenu.isGamePaused)
         {
             if (change)
             {

@@ -8,6 +8,7 @@ public class PlayerPickupController : MonoBehaviour
 
     private bool hasTemporarySpeed;
     private int speedMod;
+    private int unlimitedBoostCount;
 
     private void Start()
     {
@@ -238,10 +239,13 @@ public class PlayerPickupController : MonoBehaviour
     {
         gameController.uiTextManager.setPowerupAndTimer("Unlimited Boost", duration);
         gameController.uiTextManager.currentlyActivePowerupCount++;
+        unlimitedBoostCount++;
         player.unlimitedBoost = true;
         yield return new WaitForSeconds(duration);
         gameController.uiTextManager.currentlyActivePowerupCount--;
-        player.unlimitedBoost = false;
+        // Stays on while a later pickup's timer still runs.
+        unlimitedBoostCount--;
+        player.unlimitedBoost = unlimitedBoostCount > 0;
     }
 
     /// <summary>

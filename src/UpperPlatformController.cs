@@ -19,14 +19,13 @@ public class UpperPlatformController : MonoBehaviour
     {
         // set player reference if null
         if(player == null){
-            // Looked up until found; throws if no object tagged Player exists, since GetComponent
-            // is called on the result.
-            player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();;
+            // Looked up until found; with no object tagged Player the platform stays opaque.
+            player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<PlayerController>();;
         }
 
         // compare player and platform top positions, if the player position is below the platform position
         // set the platform to transparent, otherwise set the platform to normal
-        if(player.transform.position.y < this.transform.position.y){
+        if(player != null && player.transform.position.y < this.transform.position.y){
             m.color = new Color(originalColor.r, originalColor.g, originalColor.b, 0.1f);
         }
         else{

@@ -26,7 +26,7 @@ public class WeaponWheelButton : MonoBehaviour
         // modifier applied.
         boostBar.setValue(currentWeapon.getTimeToNextShot());
 
-        PlayerController player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
+        PlayerController player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<PlayerController>();
         if(player != null)
         {
             updateableColors = button.colors;
